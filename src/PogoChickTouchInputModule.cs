@@ -1,0 +1,5 @@
+using UnityEngine.EventSystems;
+
+public class PogoChickTouchInputModule : TouchInputModule
+{
+}
