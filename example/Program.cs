@@ -49,7 +49,7 @@ public static class Program
 			case "click":
 				GameObject target = GameObject.Find(words[1]);
 				Button button = target == null ? null : target.GetComponent<Button>();
-				if (button != null && button.IsInteractable())
+				if (button != null && Shown(button))
 					button.onClick.Invoke();
 				else
 					Console.WriteLine("no button " + words[1] + " to click");
@@ -88,6 +88,15 @@ public static class Program
 		}
 	}
 
+	/// <summary>Interactable and not scaled away, so a player could press it.</summary>
+	static bool Shown(Button button)
+	{
+		for (Transform t = button.transform; t != null; t = t.parent)
+			if (t.localScale.x == 0)
+				return false;
+		return button.IsInteractable();
+	}
+
 	static void Look()
 	{
 		Console.WriteLine("state: " + UIStateManager.Instance.currentState);
@@ -97,7 +106,7 @@ public static class Program
 			if (text != null && text.text != string.Empty)
 				Console.WriteLine("  text " + go.name + ": " + text.text);
 			Button button = go.GetComponent<Button>();
-			if (button != null && button.IsInteractable())
+			if (button != null && Shown(button))
 				Console.WriteLine("  button " + go.name);
 		}
 		UserProfileVO profile = PogoChickManager.Instance.model.profile;

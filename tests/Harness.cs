@@ -81,15 +81,16 @@ public sealed class Harness : IDisposable
 		return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 	}
 
-	/// <summary>Tips the chick over so its body hits the ground, and waits for the welcome screen.</summary>
-	public void Crash()
+	/// <summary>Tips the chick over until its body hits the ground, then waits for the welcome screen.</summary>
+	public void Crash(bool thenWelcome = true)
 	{
 		ChickController chick = Chick;
 		chick.autoStabilize = false;
 		chick.rBody.rotation = -100;
 		for (int i = 0; i < 500 && !Get<bool>(chick, "exploded"); i++)
 			Engine.Frame();
-		Type("wait 2");
+		if (thenWelcome)
+			Type("wait 2");
 	}
 
 	public void Dispose()

@@ -142,13 +142,13 @@ public class JobTests
 			Assert.Contains("text RarityLabel: Common", list);
 			h.Type("scroll 1");
 			Assert.Contains("text NameLabel: Random chick", h.Look());
-			h.Type("click SelectButton", "wait 1.5");
+			h.Type("wait 0.2", "click SelectButton", "wait 1.5");
 			Assert.Equal(State.WelcomeView, h.State);
 			Assert.True(Harness.Get<bool>(h.Model, "randomSkins"));
 
 			h.Type("click ChicksButton", "wait 1.5", "scroll 0.3");
 			Assert.Contains("text NameLabel: Boom chick", h.Look());
-			h.Type("click GachaButton", "wait 1.5");
+			h.Type("wait 0.2", "click GachaButton", "wait 1.5");
 			Assert.Equal(State.GachaView, h.State);
 		}
 	}
@@ -158,11 +158,11 @@ public class JobTests
 	{
 		using (Harness h = new Harness().Welcome())
 		{
-			h.Type("click ChicksButton", "wait 1.5", "scroll 0.3", "click GachaButton", "wait 1.5");
+			h.Type("click ChicksButton", "wait 1.5", "scroll 0.3", "wait 0.2", "click GachaButton", "wait 1.5");
 			string screen = h.Look();
 			Assert.Contains("text RegularPrice: 1000", screen);
 			Assert.Contains("text PremiumPrice: $0.99", screen);
-			h.Type("click RegularToken", "wait 5");
+			h.Type("click RegularToken", "wait 9");
 			Assert.Equal(0, h.Model.profile.Hardcurrency);
 			Assert.Single(h.Model.profile.UnlockedSkins);
 			int drawn = h.Model.profile.UnlockedSkins[0];

@@ -137,7 +137,11 @@ namespace UnityEngine
 
 		public float rotation
 		{
-			get { return angle + Mathf.DeltaAngle(angle, transform.eulerAngles.z); }
+			get
+			{
+				float turned = Mathf.DeltaAngle(angle, transform.eulerAngles.z);
+				return Mathf.Abs(turned) < 0.001f ? angle : angle + turned;
+			}
 			set
 			{
 				angle = value;
