@@ -46,7 +46,11 @@ public static class Scenes
 		Engine.RegisterScene((int)SceneManager.Scenes.preloading, Preloading);
 		Engine.RegisterScene((int)SceneManager.Scenes.game, Game);
 		Engine.RegisterScene((int)SceneManager.Scenes.mainMenu, MainMenu);
-		Engine.RegisterScene((int)SceneManager.Scenes.selection, () => MainCamera(Vector3.zero));
+		Engine.RegisterScene((int)SceneManager.Scenes.selection, () =>
+		{
+			MainCamera(Vector3.zero);
+			Make("Backdrop", null).AddComponent<SpriteRenderer>();
+		});
 	}
 
 	static GameObject Make(string name, Transform parent, params Type[] components)

@@ -89,7 +89,11 @@ public class JobTests
 				Engine.Frame();
 			Assert.Null(GameObject.Find("Visual/arm_left"));
 			Assert.NotNull(GameObject.Find("Visual/dead_face"));
-			Assert.Null(chick.GetComponentInChildren<PogoStick>());
+			PogoStick stick = Object.FindObjectOfType<PogoStick>();
+			Assert.Null(stick.transform.parent);
+			float stickHeight = stick.transform.position.y;
+			h.Type("wait 0.3");
+			Assert.True(stick.transform.position.y < stickHeight);
 			float distance = Camera.main.transform.position.x;
 			h.Type("wait 2");
 			Assert.Equal(State.WelcomeView, h.State);

@@ -147,7 +147,7 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void GachaDraws_RegularNeedsTheTokenCostAndPremiumDrawsOnlyLockedSkins()
+	public void SkinDraws_RegularNeedsTheTokenCostPremiumDrawsOnlyLockedSkinsAndRandomModePicksUnlockedOnes()
 	{
 		using (Harness h = new Harness().Welcome())
 		{
@@ -162,6 +162,14 @@ public class RuleTests
 			h.Model.AddHardcurrency(1000);
 			Assert.False(h.Model.PlayRegularGacha().IsNew);
 			Assert.Equal(3, h.Model.profile.UnlockedSkins.Count);
+			h.Model.RandomSkins(true);
+			HashSet<int> picked = new HashSet<int>();
+			for (int i = 0; i < 20; i++)
+			{
+				h.Model.OnGameStart();
+				picked.Add(h.Model.profile.CurrentSkinId);
+			}
+			Assert.True(picked.Count > 1 && !picked.Contains(-1));
 		}
 	}
 
