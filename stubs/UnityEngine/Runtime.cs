@@ -24,7 +24,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Escape, Space, LeftArrow, RightArrow, JoystickButton4, JoystickButton5 }
+	public enum KeyCode { None, Escape, LeftArrow, RightArrow, JoystickButton4, JoystickButton5 }
 
 	public struct Touch
 	{
