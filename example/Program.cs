@@ -12,7 +12,7 @@ public static class Program
 	{
 		Scenes.Register(args.Length > 0 ? args[0] : "PlayerPrefs.txt");
 		Start();
-		Console.WriteLine("Type: wait SECONDS, hold KEY, release KEY, tap KEY, click BUTTON, scroll X, look, pause, resume, quit, or a console command.");
+		Console.WriteLine("Type: wait SECONDS, hold KEY, release KEY, tap KEY, touch X..., axis V, click BUTTON, scroll X, network off|on, scene N, look, pause, resume, quit, or a console command.");
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 			Command(line);
@@ -20,6 +20,7 @@ public static class Program
 
 	public static void Start()
 	{
+		Console.WriteLine(VersionNumber.getVersion());
 		UnityEngine.SceneManagement.SceneManager.LoadScene((int)SceneManager.Scenes.preloading);
 		Engine.Frame();
 	}
@@ -44,6 +45,19 @@ public static class Program
 				Engine.Hold(Key(words[1]));
 				Engine.Frame();
 				Engine.Release(Key(words[1]));
+				Engine.Frame();
+				break;
+			case "touch":
+				Engine.SetTouches(words.Skip(1).Select(x => new Vector2(float.Parse(x, CultureInfo.InvariantCulture), 0)).ToArray());
+				break;
+			case "axis":
+				Engine.SetAxis("Horizontal", float.Parse(words[1], CultureInfo.InvariantCulture));
+				break;
+			case "network":
+				Engine.Reachability = words[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+				break;
+			case "scene":
+				UnityEngine.SceneManagement.SceneManager.LoadScene(int.Parse(words[1]));
 				Engine.Frame();
 				break;
 			case "click":

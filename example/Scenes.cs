@@ -190,7 +190,18 @@ public static class Scenes
 	static void MainMenu()
 	{
 		MainCamera(Vector3.zero);
-		Button("PlayButton", null, Make("MainMenu", null).AddComponent<MainMenuUIManager>().Play);
+		Button("MenuPlayButton", null, Make("MainMenu", null).AddComponent<MainMenuUIManager>().Play);
+		Make("ScreenshotGraber", null).AddComponent<ScreenshotGraber>().grabScreenshot = true;
+		Make("Ground", null, new Vector3(0, -1, 0)).AddComponent<BoxCollider2D>().size = new Vector2(4000, 2);
+
+		GameObject chick = Make("DemoChick", null, new Vector3(0, 1, 0));
+		AutoPlay autoPlay = chick.AddComponent<AutoPlay>();
+		autoPlay.rBody = chick.AddComponent<Rigidbody2D>();
+		autoPlay.safeZoneMinAngle = -45;
+		autoPlay.safeZoneMaxAngle = 30;
+		GameObject stick = Make("PogoStick", chick.transform, new Vector3(0, -0.8f, 0));
+		stick.AddComponent<CircleCollider2D>().radius = 0.15f;
+		stick.AddComponent<PogoStick>();
 	}
 
 	static ChickController Chick()
@@ -241,7 +252,35 @@ public static class Scenes
 		view.EveryPlayButton = Button("EveryplayButton", root.transform, view.OnEveryplay);
 		view.GPlayButton = Button("LeaderboardButton", root.transform, view.OnGooglePlay);
 		Button("PlayButton", root.transform, view.OnPlayClicked);
+		Switch("SoundButton", root.transform, "Sound", SoundClicked).IsOn = PlayerConfig.Instance.Sound;
+		Switch("MusicButton", root.transform, "Music", MusicClicked).IsOn = PlayerConfig.Instance.Music;
 		return root;
+	}
+
+	/// <summary>
+	/// A button with a ToggleButton showing "LABEL on" or "LABEL off"; its onClick calls the method
+	/// with the button's own ToggleButton, as a prefab's onClick holds its target.
+	/// </summary>
+	static ToggleButton Switch(string name, Transform parent, string label, Action<ToggleButton> onClick)
+	{
+		Button button = Button(name, parent, null);
+		ToggleButton toggle = button.gameObject.AddComponent<ToggleButton>();
+		toggle.onState = Label(name + "On", toggle.transform, label + " on").gameObject;
+		toggle.offState = Label(name + "Off", toggle.transform, label + " off").gameObject;
+		button.onClick.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), toggle, onClick.Method));
+		return toggle;
+	}
+
+	static void SoundClicked(ToggleButton toggle)
+	{
+		AudioPlayer.ToggleSFX();
+		toggle.IsOn = PlayerConfig.Instance.Sound;
+	}
+
+	static void MusicClicked(ToggleButton toggle)
+	{
+		AudioPlayer.ToggleMusic();
+		toggle.IsOn = PlayerConfig.Instance.Music;
 	}
 
 	static GameObject ChickSelectionView()

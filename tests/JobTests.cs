@@ -23,6 +23,7 @@ public class JobTests
 			h.Type("wait 3");
 			Assert.Equal(State.GameView, h.State);
 			string boot = h.Take();
+			Assert.StartsWith("v2.0.10", boot);
 			Assert.Contains("[Analytics] event app_started {}", boot);
 			Assert.Contains("[AudioSource] Logo plays pc_sfx_logo", boot);
 			h.Type("wait 4");
@@ -182,17 +183,21 @@ public class JobTests
 	{
 		using (Harness h = new Harness().Welcome())
 		{
-			AudioPlayer.ToggleSFX();
-			AudioPlayer.ToggleMusic();
 			h.Take();
-			AudioPlayer.PlaySound("pc_coin");
-			Assert.DoesNotContain("sound pc_coin", h.Take());
+			h.Type("click SoundButton", "click MusicButton");
+			string off = h.Take();
+			Assert.Contains("[MasterAudio] bus Main muted", off);
+			Assert.Contains("[MasterAudio] playlist muted", off);
 			h.Restart();
 			string start = h.Take();
 			Assert.Contains("[MasterAudio] bus Main muted", start);
 			Assert.Contains("[MasterAudio] playlist muted", start);
 			Assert.DoesNotContain("sound pg_chickenjump", start);
-			AudioPlayer.ToggleSFX();
+			string shown = h.Look();
+			Assert.Contains("text SoundButtonOff: Sound off", shown);
+			Assert.Contains("text MusicButtonOff: Music off", shown);
+			h.Type("click SoundButton");
+			Assert.Contains("text SoundButtonOn: Sound on", h.Look());
 			h.Restart();
 			Assert.Contains("sound pg_chickenjump", h.Take());
 		}
@@ -273,14 +278,13 @@ public class JobTests
 			h.Type("wait 8");
 			Assert.Contains("[MasterAudio] sound horse", h.Take());
 
-			ScreenshotGraber graber = new GameObject("Graber").AddComponent<ScreenshotGraber>();
-			graber.grabScreenshot = true;
-			h.Type("wait 0.1");
+			h.Type("scene 2", "wait 2");
 			Assert.True(File.Exists("Screenshot0.png"));
 			File.Delete("Screenshot0.png");
-
-			SceneManager.Instance.LoadScene(SceneManager.Scenes.mainMenu, false);
-			h.Type("wait 0.1", "click PlayButton", "wait 0.1");
+			Rigidbody2D demo = Object.FindObjectOfType<AutoPlay>().rBody;
+			Assert.Equal(-12.5f, demo.rotation, 1);
+			Assert.True(demo.transform.position.x > 0.5f);
+			h.Type("click MenuPlayButton", "wait 0.1");
 			Assert.NotNull(Object.FindObjectOfType<GameMediator>());
 			Assert.Equal(20010, VersionNumber.BundleVersionCode);
 		}

@@ -57,27 +57,27 @@ public class RuleTests
 			Engine.Hold(KeyCode.LeftArrow);
 			Engine.Frame();
 			Assert.Equal(-1, input.Direction);
-			Engine.SetTouches(new Vector2(700, 10));
+			h.Type("touch 700");
 			Engine.Frame();
 			Assert.Equal(-1, input.Direction);
 			Engine.Release(KeyCode.LeftArrow);
 			Engine.Frame();
 			Assert.Equal(1, input.Direction);
-			Engine.SetTouches(new Vector2(400, 10));
+			h.Type("touch 400");
 			Engine.Frame();
 			Assert.Equal(0, input.Direction);
-			Engine.SetTouches(new Vector2(100, 10));
+			h.Type("touch 100");
 			Engine.Frame();
 			Assert.Equal(-1, input.Direction);
-			Engine.SetTouches();
+			h.Type("touch");
 			Engine.Hold(KeyCode.JoystickButton5);
 			Engine.Frame();
 			Assert.Equal(1, input.Direction);
 			Engine.Release(KeyCode.JoystickButton5);
-			Engine.SetAxis("Horizontal", -0.7f);
+			h.Type("axis -0.7");
 			Engine.Frame();
 			Assert.Equal(-1, input.Direction);
-			Engine.SetAxis("Horizontal", 0.3f);
+			h.Type("axis 0.3");
 			Engine.Frame();
 			Assert.Equal(0, input.Direction);
 			input.Enabled = false;
@@ -208,7 +208,7 @@ public class RuleTests
 			h.Type("click AgainButton", "wait 1", "tap back", "wait 1.5");
 			Assert.Equal(State.WelcomeView, h.State);
 
-			Engine.Reachability = NetworkReachability.NotReachable;
+			h.Type("network off");
 			h.Take();
 			UIStateManager.Instance.SwitchState(State.GachaView, true, 3);
 			h.Type("wait 1.5");
@@ -320,20 +320,12 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void ScenePieces_ToggleShowsOneStateAndASignWithoutAKeyIsLogged()
+	public void ScenePieces_ASignWithoutAKeyIsLogged()
 	{
 		using (Harness h = new Harness())
 		{
-			ToggleButton toggle = new GameObject("Toggle").AddComponent<ToggleButton>();
-			toggle.onState = new GameObject("on");
-			toggle.offState = new GameObject("off");
-			toggle.IsOn = false;
-			Assert.True(toggle.offState.activeSelf && !toggle.onState.activeSelf);
-			toggle.IsOn = true;
-			Assert.True(toggle.onState.activeSelf && !toggle.offState.activeSelf);
 			new GameObject("Sign").AddComponent<LocalizedTextMesh>();
 			Assert.Contains("ERROR: Please set the KeyValue that should be used for this TextMesh (Sign)", h.Take());
-			Assert.Equal("v2.0.10 ", VersionNumber.getVersion());
 		}
 	}
 
