@@ -199,9 +199,14 @@ public static class Scenes
 		autoPlay.rBody = chick.AddComponent<Rigidbody2D>();
 		autoPlay.safeZoneMinAngle = -45;
 		autoPlay.safeZoneMaxAngle = 30;
-		GameObject stick = Make("PogoStick", chick.transform, new Vector3(0, -0.8f, 0));
+		Stick(chick.transform);
+	}
+
+	static PogoStick Stick(Transform chick)
+	{
+		GameObject stick = Make("PogoStick", chick, new Vector3(0, -0.8f, 0));
 		stick.AddComponent<CircleCollider2D>().radius = 0.15f;
-		stick.AddComponent<PogoStick>();
+		return stick.AddComponent<PogoStick>();
 	}
 
 	static ChickController Chick()
@@ -214,10 +219,9 @@ public static class Scenes
 		controller.skinHolder = Make("SkinHolder", chick.transform).transform;
 		controller.tiltSpeed = 10;
 
-		GameObject stick = Make("PogoStick", chick.transform, new Vector3(0, -0.8f, 0));
+		PogoStick stick = Stick(chick.transform);
 		stick.tag = PogoChickManager.Tags.Player.ToString();
-		stick.AddComponent<CircleCollider2D>().radius = 0.15f;
-		stick.AddComponent<PogoStick>().IgnoreAngleDeadZone = true;
+		stick.IgnoreAngleDeadZone = true;
 
 		GameObject chickBody = Make("ChickBody", chick.transform, new Vector3(0, 0.3f, 0));
 		chickBody.tag = PogoChickManager.Tags.Player.ToString();
