@@ -43,17 +43,18 @@ public class AdsManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A watched video pays the configured reward in coins.
+	/// A watched video pays the configured reward in coins; RewardedAdsComplete is raised either
+	/// way, so a skipped or failed video still ends what its caller started.
 	/// </summary>
 	void OnVideoFinished(bool watched)
 	{
 		if (watched)
 		{
 			PogoChickManager.Instance.model.AddHardcurrency(PogoChickManager.Instance.config.adsReward);
-			if (RewardedAdsComplete != null)
-			{
-				RewardedAdsComplete();
-			}
+		}
+		if (RewardedAdsComplete != null)
+		{
+			RewardedAdsComplete();
 		}
 	}
 

@@ -40,6 +40,7 @@ public class CoinsMediator : MonoBehaviour
 		}
 		else
 		{
+			this.model.CoinsChanged -= new Action(this.OnCoinsChanged);
 			this.rect.DOAnchorPos(this.hidePosition, 0.2f, false);
 		}
 	}

@@ -107,12 +107,18 @@ public class GachaScreenMediator : BaseUIView
     }
 
     /// <summary>
-    /// The looping gift-button sequence is killed before the object goes away; an infinite loop
-    /// would otherwise keep tweening a destroyed Image.
+    /// The looping gift-button and regular-button sequences are killed, and the ad handler is
+    /// detached, before the object goes away; an infinite loop would otherwise keep tweening a
+    /// destroyed Image.
     /// </summary>
     void OnHideComplete()
     {
         sequence.Kill(false);
+        if (regularButtonFlashSequence != null)
+        {
+            regularButtonFlashSequence.Kill();
+        }
+        AdsManager.Instance.RewardedAdsComplete -= OnReward;
 
 		this.gameObject.SetActive(false);
 		Destroy(this);
@@ -140,7 +146,7 @@ public class GachaScreenMediator : BaseUIView
         if (regularButtonFlashSequence != null)
         {
             regularButtonFlashSequence.Kill();
-            
+            regularButton.GetComponent<Image>().color = Color.white;
         }
 
         // The button only flashes while the hard currency covers one regular token, e.g. a cost of
@@ -211,8 +217,8 @@ public class GachaScreenMediator : BaseUIView
     }
 
 	/// <summary>
-	/// Closing is blocked here and only re-enabled by OnShowComplete or PlayGachaAgain, so back
-	/// cannot leave during a draw, or after a draw the player could not afford.
+	/// Closing is blocked here and only re-enabled by OnShowComplete, PlayGachaAgain or a draw the
+	/// player could not afford, so back cannot leave during a draw.
 	/// </summary>
 	void OnGachaClicked(bool isPremium) {
 
@@ -236,6 +242,7 @@ public class GachaScreenMediator : BaseUIView
 				
 				PogoChickManager.Instance.coinsMediator.BlinkNegative ();
 			}
+			allowClosing = true;
 			return;
 		}
 
@@ -374,6 +381,7 @@ public class GachaScreenMediator : BaseUIView
         {
             AudioPlayer.MuteAudio();
             AnalyticsManager.Instance.LogAdsPressed(UIStateManager.Instance.currentState.ToString());
+            AdsManager.Instance.RewardedAdsComplete -= OnReward;
             AdsManager.Instance.RewardedAdsComplete += OnReward;
             AdsManager.Instance.ShowRewardedVideoAd();
         }
@@ -381,8 +389,8 @@ public class GachaScreenMediator : BaseUIView
     }
 
     /// <summary>
-    /// After an ad reward the regular button is re-checked, since the reward may now cover the
-    /// token cost.
+    /// Runs when the ad ends, watched or not; after a reward the regular button is re-checked,
+    /// since the reward may now cover the token cost.
     /// </summary>
     void OnReward()
     {

@@ -119,6 +119,7 @@ public class UIStateManager : MonoBehaviour
 		else
 		{
 			Debug.LogError(this + " State prefab not found");
+			isTransitioning = false;
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using DG.Tweening;
 using Google2u;
@@ -27,7 +28,12 @@ public class RuleTests
 	{
 		using (Harness h = new Harness())
 		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 			GameConfigRow row = new GameConfigRow("CONFIG", "1,2,3|4,5,6,7|300,5,6,9,9", "x", "300,x,,3600", "1", "2", "3", "4", "5", "6", "7", "8", "4.5", "0.2");
+			CultureInfo.CurrentCulture = culture;
+			Assert.Equal(4.5f, row._FirstCoinSpawnDistance);
+			Assert.Equal(0.2f, row._CoinSpacing);
 			Assert.Equal(new Color32(1, 2, 3, 0), row._SkinColors[0]);
 			Assert.Equal(new Color32(4, 5, 6, 7), row._SkinColors[1]);
 			Assert.Equal(new Color32(0, 5, 6, 9), row._SkinColors[2]);
@@ -183,6 +189,10 @@ public class RuleTests
 			Assert.Equal(0, h.Model.profile.Hardcurrency);
 			Assert.True(DOTween.IsTweening(GameObject.Find("GiftButton").transform));
 			Assert.True(DOTween.IsTweening(PogoChickManager.Instance.coinsMediator.coinsLabel));
+			h.Type("tap back", "wait 1.5");
+			Assert.Equal(State.WelcomeView, h.State);
+			UIStateManager.Instance.SwitchState(State.GachaView, true, 3);
+			h.Type("wait 1.5");
 			h.Take();
 
 			h.Type("click PremiumToken");
@@ -247,6 +257,13 @@ public class RuleTests
 			h.Type("tap right", "wait 1.5");
 			Assert.Equal(State.ChickSelectionView, h.State);
 			Assert.False(UIStateManager.Instance.isTransitioning);
+
+			UIStateManager unloaded = new GameObject("Unloaded").AddComponent<UIStateManager>();
+			unloaded.RegisterState(State.GameView, "Prefabs/UI/GameView", false);
+			unloaded.RegisterState(State.GachaView, "Prefabs/UI/GachaView", false);
+			unloaded.SwitchState(State.GachaView, false, -1);
+			Assert.Contains("ERROR: Unloaded (UIStateManager) State prefab not found", h.Take());
+			Assert.False(unloaded.isTransitioning);
 		}
 	}
 

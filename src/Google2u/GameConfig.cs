@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 using Google2u;
@@ -37,8 +38,8 @@ namespace Google2u {
 					_SkinColors.Add(new Color32(_color[0], _color[1], _color[2], _color[3]));
 			} 
 			float floatValue;
-			// float.TryParse follows the current thread culture's decimal separator.
-			if (float.TryParse(__TimeStep, out floatValue)) _TimeStep = floatValue;
+			// Floats are read with the invariant culture's '.' decimal separator, whatever the device's culture.
+			if (float.TryParse(__TimeStep, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out floatValue)) _TimeStep = floatValue;
 			else Debug.LogError("Failed To Convert _TimeStep string: " + __TimeStep + " to float");
 			int intValue;
 			string[] _elements = __RetentionTimers.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
@@ -76,10 +77,10 @@ namespace Google2u {
 			if (int.TryParse(__MaxCoinToSpawn, out intValue8)) _MaxCoinToSpawn = intValue8;
 			else Debug.LogError("Failed To Convert _MaxCoinToSpawn string: " + __MaxCoinToSpawn + " to int");
 			float floatValue1;
-			if (float.TryParse(__FirstCoinSpawnDistance, out floatValue1)) _FirstCoinSpawnDistance = floatValue1;
+			if (float.TryParse(__FirstCoinSpawnDistance, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out floatValue1)) _FirstCoinSpawnDistance = floatValue1;
 			else Debug.LogError("Failed To Convert _FirstCoinSpawnDistance string: " + __FirstCoinSpawnDistance + " to float");
 			float floatValue2;
-			if (float.TryParse(__CoinSpacing, out floatValue2)) _CoinSpacing = floatValue2;
+			if (float.TryParse(__CoinSpacing, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out floatValue2)) _CoinSpacing = floatValue2;
 			else Debug.LogError("Failed To Convert _CoinSpacing string: " + __CoinSpacing + " to float");
 		}
 		/// <summary>
