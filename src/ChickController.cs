@@ -104,8 +104,8 @@ public class ChickController : MonoBehaviour {
 
             // Its own body lets the stick fall apart from the rider, pushed 70 along its local
             // down; as a trigger it no longer collides.
-            Rigidbody2D barretRb = stick.gameObject.AddComponent<Rigidbody2D>();
-            barretRb.AddForce(barretRb.transform.rotation * new Vector2(0,-70f));
+            Rigidbody2D stickBody = stick.gameObject.AddComponent<Rigidbody2D>();
+            stickBody.AddForce(stickBody.transform.rotation * new Vector2(0,-70f));
             stick.gameObject.GetComponent<CircleCollider2D> ().isTrigger = true;
 
 			GameObject.Find("Visual/arm_left").SetActive(false);

@@ -61,7 +61,7 @@ public class ChickSelectionMediator : BaseUIView, IBeginDragHandler, IEndDragHan
 		this.closeButton.transform.localScale = Vector3.one;
 		this.OnShowComplete();
 		base.Show();
-		base.gameObject.transform.DOScale(Vector3.one, 0.3f).OnComplete(new TweenCallback(this.HideTransition));
+		base.gameObject.transform.DOScale(Vector3.one, 0.3f).OnComplete(this.HideTransition);
 	}
 
 	private void HideTransition()
@@ -81,15 +81,15 @@ public class ChickSelectionMediator : BaseUIView, IBeginDragHandler, IEndDragHan
 	private void OnShowComplete()
 	{
 		this.PopulateList();
-		this.scrollRect.onValueChanged.AddListener(new UnityEngine.Events.UnityAction<Vector2>(this.OnScrollRectValueChange));
+		this.scrollRect.onValueChanged.AddListener(this.OnScrollRectValueChange);
 	}
 
-	private void OnScrollRectValueChange(Vector2 arg0)
+	private void OnScrollRectValueChange(Vector2 scrollPosition)
 	{
 		// Maps the horizontal scroll position to an item index: with 9 items, x = 0.5 gives
 		// round(8 × 0.5) = 4. Elastic overscroll can push x outside 0..1, so the result is
 		// clamped.
-		this.newIndex = (int)Mathf.Round((float)(this.skinItemList.Count - 1) * arg0.x);
+		this.newIndex = (int)Mathf.Round((this.skinItemList.Count - 1) * scrollPosition.x);
 		if (this.newIndex < 0)
 		{
 			this.newIndex = 0;
@@ -137,7 +137,7 @@ public class ChickSelectionMediator : BaseUIView, IBeginDragHandler, IEndDragHan
 
 	private void PopulateList()
 	{
-		int num = 0;
+		int unlockedCount = 0;
 		// Update ignores the list while the holder is inactive.
 		this.itemsHolder.gameObject.SetActive(false);
 		this.skinItemList = new List<SkinListItem>();
@@ -156,27 +156,22 @@ public class ChickSelectionMediator : BaseUIView, IBeginDragHandler, IEndDragHan
 				type = PogoUtils.PogoSkinType.Common
 			});
 		}
-		foreach (PogoSkinVO current in skins.Values)
+		foreach (PogoSkinVO skin in skins.Values)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.skinListItemPrefab);
-			SkinListItem component = gameObject.GetComponent<SkinListItem>();
-			gameObject.transform.SetParent(this.itemsHolder, false);
-			gameObject.transform.localScale = Vector3.one;
-			component.Init(current);
-			this.skinItemList.Add(component);
-			if (current.IsUnlocked)
+			GameObject itemObject = UnityEngine.Object.Instantiate<GameObject>(this.skinListItemPrefab);
+			SkinListItem item = itemObject.GetComponent<SkinListItem>();
+			itemObject.transform.SetParent(this.itemsHolder, false);
+			itemObject.transform.localScale = Vector3.one;
+			item.Init(skin);
+			this.skinItemList.Add(item);
+			if (skin.IsUnlocked)
 			{
-				num++;
+				unlockedCount++;
 			}
 		}
 		// The -1 entry is added as locked and is not a real skin, so it is left out of both
 		// numbers: 10 skins with 3 unlocked show "3/10".
-		this.countLabel.text = string.Concat(new object[]
-		{
-			num,
-			"/",
-			skins.Count - 1
-		});
+		this.countLabel.text = unlockedCount + "/" + (skins.Count - 1);
 		this.itemsHolder.gameObject.SetActive(true);
 	}
 
@@ -231,11 +226,11 @@ public class ChickSelectionMediator : BaseUIView, IBeginDragHandler, IEndDragHan
 	{
 		// OnShowComplete adds this listener on every Show, so it is removed here to keep listeners
 		// from piling up.
-		this.scrollRect.onValueChanged.RemoveListener(new UnityEngine.Events.UnityAction<Vector2>(this.OnScrollRectValueChange));
+		this.scrollRect.onValueChanged.RemoveListener(this.OnScrollRectValueChange);
 		this.skinItemList = null;
-		foreach (Transform transform in this.itemsHolder)
+		foreach (Transform item in this.itemsHolder)
 		{
-			Destroy(transform.gameObject);
+			Destroy(item.gameObject);
 		}
 	}
 }

@@ -34,13 +34,13 @@ public class CoinsMediator : MonoBehaviour
 		{
 			this.OnCoinsChanged();
 			// Removing first keeps repeated Activate(true) calls from subscribing twice.
-			this.model.CoinsChanged -= new Action(this.OnCoinsChanged);
-			this.model.CoinsChanged += new Action(this.OnCoinsChanged);
+			this.model.CoinsChanged -= this.OnCoinsChanged;
+			this.model.CoinsChanged += this.OnCoinsChanged;
 			this.rect.DOAnchorPos(this.showPosition, 0.2f, false);
 		}
 		else
 		{
-			this.model.CoinsChanged -= new Action(this.OnCoinsChanged);
+			this.model.CoinsChanged -= this.OnCoinsChanged;
 			this.rect.DOAnchorPos(this.hidePosition, 0.2f, false);
 		}
 	}

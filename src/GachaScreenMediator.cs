@@ -260,13 +260,12 @@ public class GachaScreenMediator : BaseUIView
 
         // Rarity is used as an index into the label keys, the skinColors config and the eggType
         // list, so each must have an entry for every rarity value.
-        var t = Resources.Load<Sprite>("Thumbnails/" + skin.ThumbnailName);
-        skinImage.sprite = t;
+        skinImage.sprite = Resources.Load<Sprite>("Thumbnails/" + skin.ThumbnailName);
         skinImage.SetNativeSize();
         skinText.text = skin.LocalizedName();
 
         skinTypeLabel.text = Language.Get("PC_RARITY_" + ((int)skin.type));
-        skinTypeLabel.color = (Color)PogoChickManager.Instance.config.skinColors[((int)skin.type)];
+        skinTypeLabel.color = PogoChickManager.Instance.config.skinColors[((int)skin.type)];
 
         
 

@@ -54,12 +54,12 @@ public class ScoreManager
         }
 
         // Distance is the camera x position, so a camera at x 153.7 records 153.7.
-        float distace = cameraPosition.x;
+        float distance = cameraPosition.x;
 
         PogoChickManager.Instance.model.SubmitScore();
 
-        LastScore = distace;
+        LastScore = distance;
 
-        SaveBestScore(distace);
+        SaveBestScore(distance);
     }
 }
