@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Zenrorel.Model;
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
